@@ -1,0 +1,22 @@
+using System;
+
+namespace powerJobs.Common {
+	/// <summary>
+	/// Base for types that need IDisposable bookkeeping.
+	/// </summary>
+	public abstract class DisposableBase : IDisposable {
+		#region Properties
+		/// <summary>
+		/// This property is set when the Dispose method is called and indicates if the object is already disposed.
+		/// </summary>
+		protected bool Disposed;
+		#endregion
+
+		#region Instance fields
+		/// <summary>
+		/// Read-only flag fixed at construction, governing whether disposal may happen only once.
+		/// </summary>
+		private readonly bool _disposeOnce;
+		#endregion
+	}
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace powerJobs.Common {
+	/// <summary>
+	/// Finds the jobs available to run.
+	/// </summary>
+	public interface IJobInfoFactory {
+		IEnumerable<IJobInfo> GetJobs();
+	}
+}

@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace powerJobs.Common.IPC {
+	/// <summary>
+	/// Immutable message whose text is fixed at creation.
+	/// </summary>
+	public class Message : IMessage {
+		private readonly string _data;
+	}
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using PostSharp.Patterns.Diagnostics;
+using log4net;
+
+namespace powerJobs.Common {
+	/// <summary>
+	/// Method-level PostSharp logging is turned off for this type.
+	/// </summary>
+	[Log(AttributeExclude = true)]
+	public class JobFactory : IJobInfoFactory {
+		private const string JobFileExtension = ".ps1";
+		private readonly IEnvironmentVariables _environmentVariables;
+		/// <summary>
+		/// Never assigned in the shown code, so it stays null unless set elsewhere.
+		/// </summary>
+		private static readonly ILog Log;
+
+		#region Constructors
+		public JobFactory(IEnvironmentVariables environmentVariables) => this._environmentVariables = environmentVariables;
+		#endregion
+
+		#region Private methods
+		/// <summary>
+		/// Matches on the full path's ending, case-insensitively, so "Job.PS1" counts as a job
+		/// file.
+		/// </summary>
+		private static bool IsJobFile(IFileInfo f) => f.FullName.EndsWith(JobFileExtension, StringComparison.InvariantCultureIgnoreCase);
+		/// <summary>
+		/// Each matching file becomes one job, keyed by that script.
+		/// </summary>
+		private static JobInfo CreateJobInfo(IFileInfo f) => new JobInfo(f);
+		#endregion
+	}
+}

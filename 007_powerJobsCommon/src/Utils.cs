@@ -1,0 +1,7 @@
+namespace powerJobs.Common {
+	/// <summary>
+	/// Shared static helpers.
+	/// </summary>
+	public static class Utils {
+	}
+}
