@@ -1,0 +1,10 @@
+namespace weltaZo.PowerShell.Utils
+{
+    /// <summary>
+    /// Gives a tree item its value.
+    /// </summary>
+    public interface IContainsValue
+    {
+        object Value { get; set; }
+    }
+}
