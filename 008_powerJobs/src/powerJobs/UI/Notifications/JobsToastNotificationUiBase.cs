@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace powerJobs.UI.Notifications
 {
@@ -15,7 +17,25 @@ namespace powerJobs.UI.Notifications
     {
         private readonly IEnumerable<IVaultJobVm> _jobs;
 
+        protected JobsToastNotificationUiBase(IEnumerable<IVaultJobVm> jobs)
+        {
+            _jobs = jobs;
+        }
+
         protected abstract string DetailedMessage { get; }
         protected abstract string GeneralMessage { get; }
+
+        /// <summary>
+        /// The general message, then the detailed message followed by each job's description.
+        /// </summary>
+        protected override IEnumerable<string> Text
+        {
+            get
+            {
+                yield return GeneralMessage;
+                yield return string.Join(Environment.NewLine,
+                    new[] { DetailedMessage }.Concat(_jobs.Select(job => job.Description)));
+            }
+        }
     }
 }

@@ -11,5 +11,26 @@ namespace powerJobs.UI.Notifications
         internal readonly IToastNotification Notification;
         private readonly IToastNotifier _notifier;
         private DateTimeOffset? _expirationTime;
+
+        public ToastNotificationMessage(IToastNotification notification, IToastNotifier notifier)
+        {
+            Notification = notification;
+            _notifier = notifier;
+        }
+
+        public DateTimeOffset? ExpirationTime
+        {
+            get { return _expirationTime; }
+            set
+            {
+                _expirationTime = value;
+                Notification.ExpirationTime = value;
+            }
+        }
+
+        public void Show()
+        {
+            _notifier.Show(Notification);
+        }
     }
 }

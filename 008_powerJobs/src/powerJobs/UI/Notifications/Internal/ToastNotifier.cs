@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using Microsoft.Toolkit.Uwp.Notifications;
 
 namespace powerJobs.UI.Notifications.Internal
 {
@@ -10,5 +9,15 @@ namespace powerJobs.UI.Notifications.Internal
         /// The Windows notifier that shows wrapped notifications.
         /// </summary>
         private readonly Windows.UI.Notifications.ToastNotifier _notifier;
+
+        public ToastNotifier(Windows.UI.Notifications.ToastNotifier notifier)
+        {
+            _notifier = notifier;
+        }
+
+        public void Show(IToastNotification notification)
+        {
+            _notifier.Show(((ToastNotification)notification).Base);
+        }
     }
 }
