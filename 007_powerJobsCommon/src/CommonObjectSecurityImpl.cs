@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Security.AccessControl;
 using PostSharp.Patterns.Diagnostics;
@@ -18,6 +19,11 @@ namespace powerJobs.Common {
 		public CommonObjectSecurityImpl(CommonObjectSecurity commonObjectSecurity) {
 			this._commonObjectSecurityFacade = commonObjectSecurity;
 		}
+		#endregion
+
+		#region Public methods
+		public AuthorizationRuleCollection GetAccessRules(bool includeExplicit, bool includeInherited, Type targetType) => _commonObjectSecurityFacade.GetAccessRules(includeExplicit, includeInherited, targetType);
+		public byte[] GetSecurityDescriptorBinaryForm() => _commonObjectSecurityFacade.GetSecurityDescriptorBinaryForm();
 		#endregion
 	}
 }

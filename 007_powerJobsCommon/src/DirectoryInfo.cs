@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 using PostSharp.Patterns.Diagnostics;
 
 namespace powerJobs.Common {
@@ -9,6 +11,20 @@ namespace powerJobs.Common {
 	[Log(AttributeExclude = true)]
 	public class DirectoryInfo : IDirectoryInfo {
 		private readonly System.IO.DirectoryInfo _directoryInfo;
+
+		#region Constructors
+		public DirectoryInfo(System.IO.DirectoryInfo directoryInfo) {
+			_directoryInfo = directoryInfo;
+		}
+		#endregion
+
+		#region Properties
+		public string FullName => _directoryInfo.FullName;
+		#endregion
+
+		#region Public methods
+		public IEnumerable<IFileInfo> GetFiles(string searchPattern) => _directoryInfo.GetFiles(searchPattern).Select(CreateFileInfo);
+		#endregion
 
 		#region Private methods
 		/// <summary>

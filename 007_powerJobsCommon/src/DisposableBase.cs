@@ -18,5 +18,31 @@ namespace powerJobs.Common {
 		/// </summary>
 		private readonly bool _disposeOnce;
 		#endregion
+
+		#region Constructors
+		/// <summary>
+		/// With disposeOnce true, Dispose releases the object only on its first call.
+		/// </summary>
+		protected DisposableBase(bool disposeOnce) {
+			_disposeOnce = disposeOnce;
+		}
+		#endregion
+
+		#region Public methods
+		public void Dispose() {
+			if (_disposeOnce && Disposed)
+				return;
+			Dispose(true);
+			Disposed = true;
+			GC.SuppressFinalize(this);
+		}
+		#endregion
+
+		#region Protected methods
+		/// <summary>
+		/// Releases what the derived type holds.
+		/// </summary>
+		protected abstract void Dispose(bool disposing);
+		#endregion
 	}
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 using PostSharp.Patterns.Diagnostics;
 using log4net;
 
@@ -18,6 +20,13 @@ namespace powerJobs.Common {
 
 		#region Constructors
 		public JobFactory(IEnvironmentVariables environmentVariables) => this._environmentVariables = environmentVariables;
+		#endregion
+
+		#region Public methods
+		/// <summary>
+		/// Every job file of the jobs directory, in the order the directory lists them.
+		/// </summary>
+		public IEnumerable<IJobInfo> GetJobs() => _environmentVariables.JobsDirectory.GetFiles("*").Where(IsJobFile).Select(CreateJobInfo);
 		#endregion
 
 		#region Private methods

@@ -11,5 +11,24 @@ namespace powerJobs.Common {
 		private IVaultConnection _vaultConnection;
 		private IEnvironmentVariables _environmentVariables;
 		private IEnumerable<IJobInfo> _jobInfos;
+
+		#region Constructors
+		/// <summary>
+		/// The jobs are taken from the factory once, here.
+		/// </summary>
+		public PjEnvironment(ILicenseManager licenseManager, IVaultConnection vaultConnection, IEnvironmentVariables environmentVariables, IJobInfoFactory jobInfoFactory) {
+			_licenseManager = licenseManager;
+			_vaultConnection = vaultConnection;
+			_environmentVariables = environmentVariables;
+			_jobInfos = jobInfoFactory.GetJobs();
+		}
+		#endregion
+
+		#region Properties
+		public ILicenseManager LicenseManager => _licenseManager;
+		public IVaultConnection Connection => _vaultConnection;
+		public IEnvironmentVariables Variables => _environmentVariables;
+		public IEnumerable<IJobInfo> JobInfos => _jobInfos;
+		#endregion
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -13,6 +14,46 @@ namespace powerJobs.Common {
 	public sealed class StaTaskScheduler : TaskScheduler, IDisposable {
 		private BlockingCollection<Task> _tasks;
 		private readonly List<Thread> _threads;
+
+		#region Constructors
+		/// <summary>
+		/// Starts the given number of STA threads that run the queued tasks.
+		/// </summary>
+		public StaTaskScheduler(int numberOfThreads) {
+			_tasks = new BlockingCollection<Task>();
+			_threads = Enumerable.Range(0, numberOfThreads).Select(CreateStaThread).ToList();
+			_threads.ForEach(StartStaThread);
+		}
+		#endregion
+
+		#region Properties
+		public override int MaximumConcurrencyLevel => _threads.Count;
+		#endregion
+
+		#region Public methods
+		/// <summary>
+		/// Lets the threads finish the queued tasks, waits for them and releases the queue.
+		/// </summary>
+		public void Dispose() {
+			if (_tasks == null)
+				return;
+			_tasks.CompleteAdding();
+			foreach (var thread in _threads) {
+				thread.Join();
+			}
+			_tasks.Dispose();
+			_tasks = null;
+		}
+		#endregion
+
+		#region Protected methods
+		protected override void QueueTask(Task task) => _tasks.Add(task);
+		protected override IEnumerable<Task> GetScheduledTasks() => _tasks.ToArray();
+		/// <summary>
+		/// Inlines only on an STA thread, so a task never runs in another apartment.
+		/// </summary>
+		protected override bool TryExecuteTaskInline(Task task, bool taskWasPreviouslyQueued) => Thread.CurrentThread.GetApartmentState() == ApartmentState.STA && TryExecuteTask(task);
+		#endregion
 
 		private Thread CreateStaThread(int i) {
 			// Each thread takes tasks until the collection is completed, then exits.

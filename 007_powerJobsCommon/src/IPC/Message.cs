@@ -6,5 +6,15 @@ namespace powerJobs.Common.IPC {
 	/// </summary>
 	public class Message : IMessage {
 		private readonly string _data;
+
+		#region Constructors
+		public Message(string data) {
+			_data = data;
+		}
+		#endregion
+
+		#region Properties
+		public string Data => _data;
+		#endregion
 	}
 }
