@@ -1,5 +1,4 @@
 using Autodesk.Connectivity.Explorer.Extensibility;
-using Autodesk.Connectivity.Extensibility.Framework;
 using weltaZo.VaultServices;
 using System;
 using System.Collections.Generic;
