@@ -592,8 +592,7 @@ namespace Infragistics.Controls.Editors
 		/// <summary>
 		/// Pushes user edits from Value back to the source. SetValueInternal sets
 		/// _ignoreValuePropertyChange so that a value coming from the source is not written
-		/// straight back. The binding adapter is not null-checked here, so Value should only change
-		/// on a writable item while its editor is connected.
+		/// straight back. Nothing is pushed while the item has no binding adapter.
 		/// </summary>
 		private static void OnValuePropertyChanged(DependencyObject o, DependencyPropertyChangedEventArgs e)
 		{
@@ -601,7 +600,7 @@ namespace Infragistics.Controls.Editors
 
 			if (!propItem._ignoreValuePropertyChange && !propItem.IsReadOnly)
 			{
-				propItem._bindingAdapter.PushValueToSource(e.NewValue);
+				propItem._bindingAdapter?.PushValueToSource(e.NewValue);
 			}
 		}
 
@@ -639,7 +638,7 @@ namespace Infragistics.Controls.Editors
 			{
 				if (_areStandardValuesSupported == null)
 				{
-					if (_typeConverter == null)
+					if (this.Converter == null)
 					{
 						_areStandardValuesSupported = false;
 					}
