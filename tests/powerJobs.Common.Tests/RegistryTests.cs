@@ -78,11 +78,11 @@ namespace powerJobs.Common.Tests {
 		}
 
 		[Fact]
-		public void AnEditionKeyWithoutExecutableMeansNotInstalled() {
+		public void AnEditionKeyWithoutExecutableIsSkipped() {
 			AddEdition(Professional, null);
 			AddEdition(Workgroup, "/opt/workgroup/Connectivity.VaultWkg.exe");
 
-			Assert.Null(new VaultExplorer(new RegistryUtils()).GetExecutable());
+			Assert.Equal("/opt/workgroup/Connectivity.VaultWkg.exe", new VaultExplorer(new RegistryUtils()).GetExecutable().FullName);
 		}
 
 		[Fact]

@@ -8,7 +8,7 @@ namespace powerJobs.Common.Vault
 {
     /// <summary>
     /// Looks up the desktop client through the local machine registry and takes the first edition
-    /// in AutodeskProdcuts that has a key.
+    /// in AutodeskProdcuts whose key has an Executable value.
     /// </summary>
     public class VaultExplorer : IVaultExplorer
     {
@@ -113,12 +113,12 @@ namespace powerJobs.Common.Vault
                             {
                                 using (var productKey = plmKey.OpenSubKey(item))
                                 {
-                                    if (productKey == null)
+                                    // A product key with no Executable value is skipped like a
+                                    // missing one, so the next edition is tried.
+                                    var executable = productKey?.GetValue("Executable");
+                                    if (executable == null)
                                         continue;
-                                    // A product key with no Executable value makes ToString throw;
-                                    // the inner catch below turns that into an empty result
-                                    // instead of trying the next edition.
-                                    result = productKey.GetValue("Executable").ToString();
+                                    result = executable.ToString();
                                     break;
                                 }
                             }
