@@ -15,7 +15,7 @@ using ExplorerProxy = global::VaultExtensionProxy;
 namespace VaultServices.Tests
 {
 	/// <summary>
-	/// The Explorer loaders: 002 (net48, NetFramework subfolder) and 006 (net8.0, NetCore subfolder, own load context).
+	/// The Explorer loaders: Explorer2024 (net48, NetFramework subfolder) and Explorer2027 (net8.0, NetCore subfolder, own load context).
 	/// </summary>
 	public class ExplorerProxyTests
 	{

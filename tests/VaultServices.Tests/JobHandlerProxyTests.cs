@@ -8,7 +8,7 @@ using JobHandlerProxy = JobProcessor2027::VaultExtensionProxy;
 namespace VaultServices.Tests
 {
 	/// <summary>
-	/// The Job Processor loader (005, net8.0): loads the handler from NetCore into its own collectible load context.
+	/// The Job Processor loader (JobProcessor2027, net8.0): loads the handler from NetCore into its own collectible load context.
 	/// </summary>
 	public class JobHandlerProxyTests
 	{

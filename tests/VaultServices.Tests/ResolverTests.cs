@@ -16,8 +16,8 @@ using weltaZo.VaultServices;
 namespace VaultServices.Tests
 {
 	/// <summary>
-	/// Each part's VaultClientResolver. Under Mono (002) the client is registered in the real registry; under .NET on
-	/// Linux (005, 006) the registry throws, so there the resolver's cached executable location is set instead.
+	/// Each loader's VaultClientResolver. Under Mono (Explorer2024) the client is registered in the real registry; under .NET on
+	/// Linux (JobProcessor2027, Explorer2027) the registry throws, so there the resolver's cached executable location is set instead.
 	/// </summary>
 	public class ResolverTests : IDisposable
 	{
