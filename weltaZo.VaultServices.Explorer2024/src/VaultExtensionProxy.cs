@@ -21,14 +21,14 @@ public class VaultExtensionProxy : IExplorerExtension
 
 	public VaultExtensionProxy()
 	{
-		var entryAssembly = Assembly.GetExecutingAssembly();
-		var extensionName = entryAssembly.GetCustomAttribute<AssemblyProductAttribute>()?.Product;
+		var executingAssembly = Assembly.GetExecutingAssembly();
+		var extensionName = executingAssembly.GetCustomAttribute<AssemblyProductAttribute>()?.Product;
 		// The implementation and its dependencies are expected in a "NetFramework" subfolder next
 		// to this assembly; Directory.GetFiles throws if that folder does not exist.
-		var netCoreAssemblyFolder = Path.GetDirectoryName(entryAssembly.Location) + @"\NetFramework";
+		var netFrameworkAssemblyFolder = Path.GetDirectoryName(executingAssembly.Location) + @"\NetFramework";
 
 		// Pre-Load all .NET Framework dependencies.
-		foreach (var assemblyFile in Directory.GetFiles(netCoreAssemblyFolder, "*.dll"))
+		foreach (var assemblyFile in Directory.GetFiles(netFrameworkAssemblyFolder, "*.dll"))
 		{
 			try
 			{
@@ -42,7 +42,7 @@ public class VaultExtensionProxy : IExplorerExtension
 
 		// The implementation file name is taken from this assembly's product attribute, so both
 		// assemblies must share that product name.
-		var actualVaultExtensionAssembly = Assembly.LoadFrom($@"{netCoreAssemblyFolder}\{extensionName}.dll");
+		var actualVaultExtensionAssembly = Assembly.LoadFrom($@"{netFrameworkAssemblyFolder}\{extensionName}.dll");
 
 		_actualVaultExtension = CreateActualExtensionInstance(actualVaultExtensionAssembly);
 	}
@@ -132,7 +132,7 @@ public class VaultExtensionProxy : IExplorerExtension
 					continue;
 				}
 				catch (Exception) { // ignore and use the failure-handling below
-				};
+				}
 			}
 			Console.WriteLine($"Error: Could not load {assemblyReference.Name}.dll referenced by {actualVaultExtensionAssembly.GetName().Name}.dll. A compatible target-framework version of the assembly must be loaded, in order to use the extension outside of Vault Client or Inventor.");
 		}

@@ -12,8 +12,8 @@ namespace powerJobs.Common.Vault
 
         private readonly IVaultExplorer _vaultExplorer;
 
-        internal IFileInfo ChachedExecutable;
-        internal IDirectoryInfo ChachedDirectoryInfo;
+        internal IFileInfo CachedExecutable;
+        internal IDirectoryInfo CachedDirectoryInfo;
 
         public CachingVaultExplorer(IVaultExplorer vaultExplorer)
         {
@@ -44,7 +44,7 @@ namespace powerJobs.Common.Vault
 
                 // A null result is never cached, so a missing install is looked up again on every
                 // call until one is found.
-                var result = ChachedExecutable ?? (ChachedExecutable = _vaultExplorer.GetExecutable());
+                var result = CachedExecutable ?? (CachedExecutable = _vaultExplorer.GetExecutable());
 
                 if (Log.IsDebugEnabled)
                     Log.DebugFormat(CultureInfo.InvariantCulture, "GetExecutable = {0} ()", result);
@@ -66,9 +66,9 @@ namespace powerJobs.Common.Vault
                 if (Log.IsDebugEnabled)
                     Log.Debug("GetInstallDirectory()");
 
-                // This cache is separate from ChachedExecutable, so the first call here asks the
+                // This cache is separate from CachedExecutable, so the first call here asks the
                 // inner explorer again even when the executable is already cached.
-                var result = ChachedDirectoryInfo ?? (ChachedDirectoryInfo = _vaultExplorer.GetInstallDirectory());
+                var result = CachedDirectoryInfo ?? (CachedDirectoryInfo = _vaultExplorer.GetInstallDirectory());
 
                 if (Log.IsDebugEnabled)
                     Log.DebugFormat(CultureInfo.InvariantCulture, "GetInstallDirectory = {0} ()", result);

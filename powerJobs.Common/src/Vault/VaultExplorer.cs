@@ -8,7 +8,7 @@ namespace powerJobs.Common.Vault
 {
     /// <summary>
     /// Looks up the desktop client through the local machine registry and takes the first edition
-    /// in AutodeskProdcuts whose key has an Executable value.
+    /// in AutodeskProducts whose key has an Executable value.
     /// </summary>
     public class VaultExplorer : IVaultExplorer
     {
@@ -21,7 +21,7 @@ namespace powerJobs.Common.Vault
         /// Order is priority: Professional is checked before Workgroup, and the first key found
         /// wins.
         /// </summary>
-        internal readonly IEnumerable<string> AutodeskProdcuts = new List<string> { "Autodesk Vault Professional 23.0", "Autodesk Vault Workgroup 23.0" };
+        internal readonly IEnumerable<string> AutodeskProducts = new List<string> { "Autodesk Vault Professional 23.0", "Autodesk Vault Workgroup 23.0" };
 
         public VaultExplorer(Registry.IRegistryUtils registryUtils)
         {
@@ -109,7 +109,7 @@ namespace powerJobs.Common.Vault
                     {
                         if (plmKey != null)
                         {
-                            foreach (var item in AutodeskProdcuts)
+                            foreach (var item in AutodeskProducts)
                             {
                                 using (var productKey = plmKey.OpenSubKey(item))
                                 {
