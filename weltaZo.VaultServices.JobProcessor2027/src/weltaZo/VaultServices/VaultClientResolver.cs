@@ -62,11 +62,11 @@ namespace weltaZo.VaultServices
         public bool IsCompatibleWithCurrentDotNetRuntime()
         {
             // This detects the runtime by whether the type resolves.
-            bool runningOnNet9OrGreater = Type.GetType($"System.Runtime.Loader.AssemblyLoadContext, System.Runtime.Loader") != null;
-            bool vaultRequiresAtLeastNet9 = Version >= 2026;
+            bool runningOnNet8OrGreater = Type.GetType("System.Runtime.Loader.AssemblyLoadContext, System.Runtime.Loader") != null;
+            bool vaultRequiresAtLeastNet8 = Version >= 2026;
             // Requires the client generation and the runtime to agree both ways, so a newer
             // runtime with an older client also counts as incompatible.
-            return vaultRequiresAtLeastNet9 == runningOnNet9OrGreater;
+            return vaultRequiresAtLeastNet8 == runningOnNet8OrGreater;
         }
 
         public void RedirectSdkAssemblyLoadsToInstallDirectory()
