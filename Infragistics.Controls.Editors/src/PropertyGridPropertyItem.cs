@@ -1066,7 +1066,7 @@ namespace Infragistics.Controls.Editors
 
 				// Inserting after the last child assumes that child has no expanded descendants.
 				// Otherwise the new row would land before those descendants.
-				var adjacentItem = list.Count > 0 ? list[list.Count - 1] : (PropertyGridPropertyItem)this;
+				var adjacentItem = list.Count > 0 ? list[list.Count - 1] : this;
 
 				var propItems = new[] { newItem };
 

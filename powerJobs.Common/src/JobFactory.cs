@@ -14,7 +14,7 @@ namespace powerJobs.Common {
 		private const string JobFileExtension = ".ps1";
 		private readonly IEnvironmentVariables _environmentVariables;
 		/// <summary>
-		/// Never assigned in the shown code, so it stays null unless set elsewhere.
+		/// Never assigned, so it stays null.
 		/// </summary>
 		private static readonly ILog Log;
 

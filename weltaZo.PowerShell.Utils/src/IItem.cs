@@ -3,8 +3,7 @@ namespace weltaZo.PowerShell.Utils
     using System;
 
     /// <summary>
-    /// Tree item contract; identity, value and parent link come from the inherited interfaces,
-    /// which the shown code does not spell out.
+    /// Tree item contract; identity, value and parent link come from the inherited interfaces.
     /// </summary>
     public interface IItem : IIDItem, IContainsValue, IContainsParentID
     {

@@ -82,8 +82,7 @@ public class VaultExtensionProxy : IJobHandler
         {
             // Looks the method up by name only, so an overload on the handler makes GetMethod
             // throw for ambiguity, and a missing method yields null.
-            var actualMethod = _actualVaultExtension.GetType().GetMethod(method);
-            return (T)actualMethod.Invoke(_actualVaultExtension, arguments);
+            return (T)_actualVaultExtension.GetType().GetMethod(method).Invoke(_actualVaultExtension, arguments);
         }
         catch (TargetInvocationException ex)
         {

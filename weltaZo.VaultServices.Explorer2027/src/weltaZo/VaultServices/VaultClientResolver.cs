@@ -87,9 +87,8 @@ namespace weltaZo.VaultServices
         {
             // The 64-bit view is tried first, then the Wow6432Node view; the cast fails if the
             // value is not a string.
-            var vaultClient = (string)Microsoft.Win32.Registry.GetValue($"HKEY_LOCAL_MACHINE\\SOFTWARE\\Autodesk\\PLM\\{productRegistryKey}", "Executable", null)
+            return (string)Microsoft.Win32.Registry.GetValue($"HKEY_LOCAL_MACHINE\\SOFTWARE\\Autodesk\\PLM\\{productRegistryKey}", "Executable", null)
                 ?? (string)Microsoft.Win32.Registry.GetValue($"HKEY_LOCAL_MACHINE\\SOFTWARE\\Wow6432Node\\Autodesk\\PLM\\{productRegistryKey}", "Executable", null);
-            return vaultClient;
         }
 
         /// <summary>
