@@ -30,7 +30,7 @@ namespace weltaZo.Logging {
 			LoggingServices.DefaultBackend = backend;
 
 			//to force the creation of the default logger go through the referenced project DLLs copied to the output folder
-			var logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+			LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 		}
 		#endregion
 	}

@@ -29,7 +29,7 @@ namespace weltaZo.Logging
             };
 
             // this logger is to make log4net load the config from original location first, else not source type specific logger can be found (powerJobs.UI.Notifications)
-            var log = LogManager.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
+            LogManager.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
         }
     }
 }
